@@ -45,5 +45,9 @@ namespace PIICOM10Lib
         [global::System.Runtime.InteropServices.DispId(3)]
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public extern virtual void CloseConnection ();
+
+        public extern virtual event PIICOM10Lib._ICoPiiComEvents_DataFromGateEventHandler DataFromGate;
+
+        public extern virtual event PIICOM10Lib._ICoPiiComEvents_DataFromGate2EventHandler DataFromGate2;
     }
 }
