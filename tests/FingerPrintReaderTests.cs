@@ -59,13 +59,18 @@ namespace FenreTor.Tests
       }
 
       [Fact]
-      public void DeskFindsNoMatchForAnUnknownFinger()
+      public void DeskFindsNoMatchForAnUnknownOrShortFingerAfterAMatch()
       {
          FingerPrintReader reader = Start(CheckinDevices.DESK);
-         LayFinger(UnknownFir);
+         foreach (string finger in new[] { UnknownFir, "FIR-TOO-SHORT" })
+         {
+            LayFinger(EmployeeFir);
+            Assert.True(reader.FindFingerPrint());
 
-         Assert.False(reader.FindFingerPrint());
-         Assert.Equal("No match found", reader.ResultMessage);
+            LayFinger(finger);
+            Assert.False(reader.FindFingerPrint());
+            Assert.Equal("No match found", reader.ResultMessage);
+         }
       }
 
       [Fact]
@@ -138,14 +143,14 @@ namespace FenreTor.Tests
       }
 
       [Fact]
-      public void AMalformedLineEndsTheScan()
+      public void AMalformedLineIsPassedOver()
       {
          File.WriteAllLines(FirDataFile, new[] { "P,1001," + PlayerFir, "E;2002;" + EmployeeFir, "E,2002," + EmployeeFir });
          FingerPrintReader reader = Start(CheckinDevices.DESK);
          LayFinger(EmployeeFir);
 
-         Assert.False(reader.FindFingerPrint());
-         Assert.Equal("No match found", reader.ResultMessage);
+         Assert.True(reader.FindFingerPrint());
+         Assert.Equal("2002", reader.CardNumber);
       }
    }
 }

@@ -98,8 +98,7 @@ namespace FenreTor
 
             string[] splitLine = new string[_FieldsInFile];
             splitLine = _ThisLineOfData.Split(',');
-            // A line with a different field count returns null. Callers treat null as end of data,
-            // so a malformed line stops the scan there.
+            // A line with a different field count, a blank one too, is passed over for the next.
             if (splitLine.Length == _FieldsInFile)
             {
                _CurrentIdType = splitLine[0];
@@ -107,7 +106,7 @@ namespace FenreTor
                return splitLine[2];
             }
 
-            return null;
+            return GetNextFir();
          }
          catch (Exception) { return null; }
       }
@@ -129,7 +128,7 @@ namespace FenreTor
                return splitLine[2];
             }
 
-            return null;
+            return GetNextFir();
          }
          catch (Exception) { return null; }
       }
@@ -350,18 +349,17 @@ namespace FenreTor
                   return false;
                }
                
-               // Both texts must be longer than 26 characters before they are compared. Otherwise
-               // err stays ERROR_NONE from the capture and IsMatched reflects whatever the SDK
-               // last held.
+               // Both texts must be longer than 26 characters before they are compared. A record
+               // that is not compared counts as no match, as IsMatched still holds an earlier result.
                if ((_CapturedFirText.Length > 26) && (firDataStr.Length > 26))
                   err = _SecuBSP.VerifyMatch(_CapturedFirText, firDataStr);
 
-               // Loops only while the last VerifyMatch succeeded. A stored print of 26 characters
-               // or fewer skips the call, so err keeps the earlier result and the loop tests the
-               // previous match state again.
-               while (err == BSPError.ERROR_NONE)
+               // Goes on to the next stored print until one matches. A record that was not compared
+               // or whose VerifyMatch failed does not match.
+               while (firDataStr != null)
                {
-                  if (_SecuBSP.IsMatched)
+                  if ((err == BSPError.ERROR_NONE) && (_CapturedFirText.Length > 26) &&
+                     (firDataStr.Length > 26) && _SecuBSP.IsMatched)
                   {
                      _CardNumber = FirData.GetInstance().CurrentCardNumber;
                      return true;
