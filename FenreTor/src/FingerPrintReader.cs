@@ -96,8 +96,7 @@ namespace FenreTor
             streamReader = new StreamReader(_FirDataFile);
             _ThisLineOfData = streamReader.ReadLine();
 
-            string[] splitLine = new string[_FieldsInFile];
-            splitLine = _ThisLineOfData.Split(',');
+            string[] splitLine = _ThisLineOfData.Split(',');
             // A line with a different field count, a blank one too, is passed over for the next.
             if (splitLine.Length == _FieldsInFile)
             {
@@ -119,8 +118,7 @@ namespace FenreTor
             // the catch returns null.
             _ThisLineOfData = streamReader.ReadLine();
 
-            string[] splitLine = new string[_FieldsInFile];
-            splitLine = _ThisLineOfData.Split(',');
+            string[] splitLine = _ThisLineOfData.Split(',');
             if (splitLine.Length == _FieldsInFile)
             {
                _CurrentIdType = splitLine[0];
@@ -271,7 +269,7 @@ namespace FenreTor
          }
 
          SecuGen.SecuBSPPro.Windows.BSPError err;
-         string firDataStr = "XXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXXX";
+         string firDataStr;
          _SecuBSP.CaptureWindowOption.WindowStyle = 1;
 
          // Walks the file from the first line. Only the first record whose ID and type both match
@@ -387,8 +385,7 @@ namespace FenreTor
          }
          catch (Exception ex)
          {
-            string d = ex.Message;
-            _ResultMessage = d;
+            _ResultMessage = ex.Message;
             return false;
          }
       }
