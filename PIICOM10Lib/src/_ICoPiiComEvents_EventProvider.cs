@@ -27,9 +27,8 @@ namespace PIICOM10Lib
         private void Init ()
         {
             global::System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint;
-            connectionPoint = null;
             System.Guid eventsGuid;
-            eventsGuid = new global::System.Guid(new byte[]{232, 201, 28, 200, 213, 9, 104, 70, 168, 122, 32, 187, 42, 139, 84, 28});
+            eventsGuid = typeof(PIICOM10Lib._ICoPiiComEvents).GUID;
             m_ConnectionPointContainer.FindConnectionPoint( ref eventsGuid , out connectionPoint);
             m_ConnectionPoint = connectionPoint;
             m_aEventSinkHelpers = new global::System.Collections.ArrayList();
@@ -55,7 +54,6 @@ namespace PIICOM10Lib
                 sinkHelper = new PIICOM10Lib._ICoPiiComEvents_SinkHelper();
                 
                 int cookie;
-                cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 // The cookie is stored before the sink is listed so a later remove can always
                 // Unadvise it.
@@ -138,7 +136,6 @@ namespace PIICOM10Lib
                 sinkHelper = new PIICOM10Lib._ICoPiiComEvents_SinkHelper();
                 
                 int cookie;
-                cookie = 0;
                 m_ConnectionPoint.Advise(sinkHelper, out cookie);
                 sinkHelper.m_dwCookie = cookie;
                 sinkHelper.m_DataFromGate2Delegate  = handler;
